@@ -1,0 +1,31 @@
+using System;
+using NetFrameWork;
+namespace MSIClientLib
+{
+    /// <summary>
+    /// Read-only seat id and state pair reported after a transfer to IVR playback.
+    /// </summary>
+    public class SendTurnIVRPlayArgs : EventArgs
+    {
+        protected int _ID;
+        protected int _State;
+
+        public SendTurnIVRPlayArgs(int pID, int pState)
+        {
+            _ID = pID;
+            _State = pState;
+        }
+
+        public int ID
+        {
+            get { return _ID; }
+            
+        }
+
+        public int State
+        {
+            get { return _State; }
+        }
+        
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+
+namespace MSIClientLib
+{
+    /// <summary>
+    /// Read-only seat id and state pair raised while waiting for the user before sending a call.
+    /// </summary>
+    public class WaitUserForSendCallArgs : EventArgs
+    {
+        protected int _ID;
+        protected int _State;
+
+        public WaitUserForSendCallArgs(int pID, int pState)
+        {
+            _ID = pID;
+            _State = pState;
+        }
+
+        public int ID
+        {
+            get { return _ID; }
+
+        }
+
+        public int State
+        {
+            get { return _State; }
+        }
+    }
+}
