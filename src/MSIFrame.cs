@@ -125,6 +125,14 @@ namespace MSIClientLib
         }
 
         /// <summary>
+        /// .NET knows GB2312 only once the code-page provider is registered.
+        /// </summary>
+        static MSIFrame()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
+        /// <summary>
         /// Throws if made with the empty constructor, since head, body and tail are all null then.
         /// </summary>
         public override string ToString()
@@ -186,9 +194,9 @@ namespace MSIClientLib
                 }
                 String lStr = lStrArrayFrame[i].Substring(0, lStrArrayFrame[i].Length - 1);
 
-                // Counts characters, not bytes; with GB2312 two-byte text this is smaller than the
-                // bytes consumed.
-                FrameBytes += lStrArrayFrame[i].Length;
+                // Counts the frame's GB2312 bytes, not its characters: a Chinese character is two
+                // bytes.
+                FrameBytes += lEncoding.GetByteCount(lStrArrayFrame[i]);
 
 
                 //的到帧头
