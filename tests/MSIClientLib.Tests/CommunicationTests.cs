@@ -40,29 +40,23 @@ namespace MSIClientLib.Tests
                 Assert.True(lSeat.Connect());
                 lPeer.Accept();
                 lSeat.SendCallInResponse(1001, "c9", 1);
-                Assert.Equal("CALLINRESP 1001 c9 1#", lPeer.ReadFrame());
                 lSeat.SendCallEndRequest(1001, "c9");
-                Assert.Equal("CALLEND 1001 c9#", lPeer.ReadFrame());
                 lSeat.SendNeedCallRequest(1001, 5);
-                Assert.Equal("NEEDCALL 1001 5#", lPeer.ReadFrame());
                 lSeat.SendSetMSIState(1001, 3);
-                Assert.Equal("SETSTATE 1001 3#", lPeer.ReadFrame());
                 lSeat.SendSetMSIIdle(1001);
-                Assert.Equal("SETIDLE 1001#", lPeer.ReadFrame());
                 lSeat.SendGetSeatOfficeStateReq(1001);
-                Assert.Equal("GETSEATSTATE 1001#", lPeer.ReadFrame());
                 lSeat.GetSeatOfficeStateRequest(1002);
-                Assert.Equal("GETSEATSTATE 1002#", lPeer.ReadFrame());
                 lSeat.SendSetMSIStateOutCallReq(1001, 2);
-                Assert.Equal("SETOUTCALL 1001 2#", lPeer.ReadFrame());
                 lSeat.SendCallKeepORCallBack(1001, "c9", 1);
-                Assert.Equal("CALLKEEP 1001 c9 1#", lPeer.ReadFrame());
                 lSeat.SendMSITurnToOtherMSIReq(1001, "c9", 1002);
-                Assert.Equal("TURNMSI 1001 c9 1002#", lPeer.ReadFrame());
                 lSeat.SendCustomerSuggest(1001, "c9", 4);
-                Assert.Equal("SUGGEST 1001 c9 4#", lPeer.ReadFrame());
                 lSeat.SendCallOutRequest(1001, "13900000000", "8001");
-                Assert.Equal("CALLOUT 1001 13900000000 8001#", lPeer.ReadFrame());
+                foreach (string lExpected in new string[] { "CALLINRESP 1001 c9 1#", "CALLEND 1001 c9#", "NEEDCALL 1001 5#",
+                    "SETSTATE 1001 3#", "SETIDLE 1001#", "GETSEATSTATE 1001#", "GETSEATSTATE 1002#", "SETOUTCALL 1001 2#",
+                    "CALLKEEP 1001 c9 1#", "TURNMSI 1001 c9 1002#", "SUGGEST 1001 c9 4#", "CALLOUT 1001 13900000000 8001#" })
+                {
+                    Assert.Equal(lExpected, lPeer.ReadFrame());
+                }
                 lSeat.DisConnect();
             }
         }
@@ -73,62 +67,37 @@ namespace MSIClientLib.Tests
             using (Peer lPeer = new Peer())
             {
                 Communication lSeat = new Communication("127.0.0.1", lPeer.Port);
-                BlockingCollection<EventArgs> lEvents = new BlockingCollection<EventArgs>();
-                lSeat.CallIn += delegate (object sender, CallInEventArgs e) { lEvents.Add(e); };
-                lSeat.CallEnd += delegate (object sender, CallEndEventArgs e) { lEvents.Add(e); };
-                lSeat.CallEstablish += delegate (object sender, CallEstablishEventArgs e) { lEvents.Add(e); };
-                lSeat.WaitUserForSendCall += delegate (object sender, WaitUserForSendCallArgs e) { lEvents.Add(e); };
-                lSeat.WaitUserForSendCallBack += delegate (object sender, WaitUserForSendCallBackArgs e) { lEvents.Add(e); };
-                lSeat.GetSeatOfficeState += delegate (object sender, GetSeatOfficeStateArgs e) { lEvents.Add(e); };
-                lSeat.SetMSIStateOutCallResp += delegate (object sender, SetMSIStateOutCallRespArgs e) { lEvents.Add(e); };
-                lSeat.MSITurnToOhterMSIResp += delegate (object sender, MSITurnToOhterMSIRespArgs e) { lEvents.Add(e); };
-                lSeat.CallKeepORCallBackResp += delegate (object sender, SetCallKeepORCallBackRespArgs e) { lEvents.Add(e); };
-                lSeat.GetCallOutResp += delegate (object sender, GetCallOutRespArgs e) { lEvents.Add(e); };
+                BlockingCollection<string> lEvents = new BlockingCollection<string>();
+                lSeat.CallIn += (s, e) => lEvents.Add(String.Join("|", "CallIn", e.MSIID, e.CallId, e.TurnFormMSIId, e.Type, e.Called, e.Caller, e.FirstCalled, e.CollData));
+                lSeat.CallEnd += (s, e) => lEvents.Add(String.Join("|", "CallEnd", e.ID, e.CallId, e.HandType));
+                lSeat.CallEstablish += (s, e) => lEvents.Add(String.Join("|", "CallEstablish", e.ID, e.CallId, e.State));
+                lSeat.WaitUserForSendCall += (s, e) => lEvents.Add(String.Join("|", "WaitUserForSendCall", e.ID, e.State));
+                lSeat.WaitUserForSendCallBack += (s, e) => lEvents.Add(String.Join("|", "WaitUserForSendCallBack", e.ID, e.State));
+                lSeat.GetSeatOfficeState += (s, e) => lEvents.Add(String.Join("|", "GetSeatOfficeState", e.ID, e.Count, String.Join(",", e.arrayState.ToArray())));
+                lSeat.SetMSIStateOutCallResp += (s, e) => lEvents.Add(String.Join("|", "SetMSIStateOutCallResp", e.ID, e.State));
+                lSeat.MSITurnToOhterMSIResp += (s, e) => lEvents.Add(String.Join("|", "MSITurnToOhterMSIResp", e.ID, e.CallId, e.State));
+                lSeat.CallKeepORCallBackResp += (s, e) => lEvents.Add(String.Join("|", "CallKeepORCallBackResp", e.SeatId, e.CallId, e.ReqType, e.Result));
+                lSeat.GetCallOutResp += (s, e) => lEvents.Add(String.Join("|", "GetCallOutResp", e.ID, e.CallId, e.State, e.Reason));
                 Assert.True(lSeat.Connect());
                 lPeer.Accept();
 
                 lPeer.Write("UNKNOWN", "1 2");
-                lPeer.Write("CALLIN", "1001 c9 1002 1 8001 13900000000 8000 订单 42 加急");
-                CallInEventArgs lCallIn = (CallInEventArgs)Peer.Take(lEvents);
-                Assert.Equal(new object[] { 1001, "c9", 1002, 1, "8001", "13900000000", "8000", "订单 42 加急" },
-                    new object[] { lCallIn.MSIID, lCallIn.CallId, lCallIn.TurnFormMSIId, lCallIn.Type, lCallIn.Called, lCallIn.Caller, lCallIn.FirstCalled, lCallIn.CollData });
-
-                lPeer.Write("CALLEND", "1001 c9 2");
-                CallEndEventArgs lCallEnd = (CallEndEventArgs)Peer.Take(lEvents);
-                Assert.Equal(new object[] { 1001, "c9", 2 }, new object[] { lCallEnd.ID, lCallEnd.CallId, lCallEnd.HandType });
-
-                lPeer.Write("CALLESTABLISH", "1001 c9 1");
-                CallEstablishEventArgs lEstablish = (CallEstablishEventArgs)Peer.Take(lEvents);
-                Assert.Equal(new object[] { 1001, "c9", 1 }, new object[] { lEstablish.ID, lEstablish.CallId, lEstablish.State });
-
-                lPeer.Write("WAITCALL", "1001 3");
-                WaitUserForSendCallArgs lWait = (WaitUserForSendCallArgs)Peer.Take(lEvents);
-                Assert.Equal(new object[] { 1001, 3 }, new object[] { lWait.ID, lWait.State });
-
-                lPeer.Write("WAITCALLBACK", "1001 4");
-                WaitUserForSendCallBackArgs lWaitBack = (WaitUserForSendCallBackArgs)Peer.Take(lEvents);
-                Assert.Equal(new object[] { 1001, 4 }, new object[] { lWaitBack.ID, lWaitBack.State });
-
-                lPeer.Write("GETSEATSTATE", "1001 2 1001:0 1002:3");
-                GetSeatOfficeStateArgs lSeats = (GetSeatOfficeStateArgs)Peer.Take(lEvents);
-                Assert.Equal(new object[] { 1001, 2, "1001:0", "1002:3" }, new object[] { lSeats.ID, lSeats.Count, lSeats.arrayState[0], lSeats.arrayState[1] });
-                Assert.Equal(2, lSeats.arrayState.Count);
-
-                lPeer.Write("SETOUTCALL", "1001 2");
-                SetMSIStateOutCallRespArgs lOutCall = (SetMSIStateOutCallRespArgs)Peer.Take(lEvents);
-                Assert.Equal(new object[] { 1001, 2 }, new object[] { lOutCall.ID, lOutCall.State });
-
-                lPeer.Write("TURNMSI", "1001 c9 0");
-                MSITurnToOhterMSIRespArgs lTurn = (MSITurnToOhterMSIRespArgs)Peer.Take(lEvents);
-                Assert.Equal(new object[] { 1001, "c9", 0 }, new object[] { lTurn.ID, lTurn.CallId, lTurn.State });
-
-                lPeer.Write("CALLKEEP", "1001 c9 1 0");
-                SetCallKeepORCallBackRespArgs lKeep = (SetCallKeepORCallBackRespArgs)Peer.Take(lEvents);
-                Assert.Equal(new object[] { 1001, "c9", 1, 0 }, new object[] { lKeep.SeatId, lKeep.CallId, lKeep.ReqType, lKeep.Result });
-
-                lPeer.Write("CALLOUT", "1001 c10 1 dialing 139");
-                GetCallOutRespArgs lCallOut = (GetCallOutRespArgs)Peer.Take(lEvents);
-                Assert.Equal(new object[] { 1001, "c10", 1, "dialing 139" }, new object[] { lCallOut.ID, lCallOut.CallId, lCallOut.State, lCallOut.Reason });
+                string[,] lCases = {
+                    { "CALLIN", "1001 c9 1002 1 8001 13900000000 8000 订单 42 加急", "CallIn|1001|c9|1002|1|8001|13900000000|8000|订单 42 加急" },
+                    { "CALLEND", "1001 c9 2", "CallEnd|1001|c9|2" },
+                    { "CALLESTABLISH", "1001 c9 1", "CallEstablish|1001|c9|1" },
+                    { "WAITCALL", "1001 3", "WaitUserForSendCall|1001|3" },
+                    { "WAITCALLBACK", "1001 4", "WaitUserForSendCallBack|1001|4" },
+                    { "GETSEATSTATE", "1001 2 1001:0 1002:3", "GetSeatOfficeState|1001|2|1001:0,1002:3" },
+                    { "SETOUTCALL", "1001 2", "SetMSIStateOutCallResp|1001|2" },
+                    { "TURNMSI", "1001 c9 0", "MSITurnToOhterMSIResp|1001|c9|0" },
+                    { "CALLKEEP", "1001 c9 1 0", "CallKeepORCallBackResp|1001|c9|1|0" },
+                    { "CALLOUT", "1001 c10 1 dialing 139", "GetCallOutResp|1001|c10|1|dialing 139" } };
+                for (int i = 0; i < lCases.GetLength(0); i++)
+                {
+                    lPeer.Write(lCases[i, 0], lCases[i, 1]);
+                    Assert.Equal(lCases[i, 2], Peer.Take(lEvents));
+                }
                 lSeat.DisConnect();
             }
         }

@@ -9,11 +9,11 @@ namespace MSIClientLib.Tests
         [Fact]
         public void Encodes_head_space_body_and_tail()
         {
-            MSIFrame lFrame = new MSIFrame(new MSIFrame.MSIFrameHead("LOGIN"), new MSIFrame.MSIFrameBody("1001"), new MSIFrame.MSIFrameTail());
+            MSIFrame lFrame = Peer.Frame("LOGIN", "1001");
             Assert.Equal("LOGIN 1001#", lFrame.ToString());
             Assert.Equal(Encoding.ASCII.GetBytes("LOGIN 1001#"), lFrame.FrameToBytes());
 
-            MSIFrame lChinese = new MSIFrame(new MSIFrame.MSIFrameHead("T"), new MSIFrame.MSIFrameBody("中文"), new MSIFrame.MSIFrameTail());
+            MSIFrame lChinese = Peer.Frame("T", "中文");
             Assert.Equal(new byte[] { (byte)'T', (byte)' ', 0xD6, 0xD0, 0xCE, 0xC4, (byte)'#' }, lChinese.FrameToBytes());
         }
 

@@ -8,11 +8,6 @@ namespace MSIClientLib.Tests
 {
     public class MSIProtocolTests
     {
-        private static MSIFrame Frame(string pstrCode, string pstrBody)
-        {
-            return new MSIFrame(new MSIFrame.MSIFrameHead(pstrCode), new MSIFrame.MSIFrameBody(pstrBody), new MSIFrame.MSIFrameTail());
-        }
-
         private static BlockingCollection<string> Collect(MSIProtocol pProtocol)
         {
             BlockingCollection<string> lQueue = new BlockingCollection<string>();
@@ -34,7 +29,7 @@ namespace MSIClientLib.Tests
                 MSIProtocol lProtocol = new MSIProtocol("127.0.0.1", lPeer.Port);
                 Assert.True(lProtocol.Connect());
                 lPeer.Accept();
-                lProtocol.SendFrame(Frame("LOGIN", "1001"));
+                lProtocol.SendFrame(Peer.Frame("LOGIN", "1001"));
                 Assert.Equal("LOGIN 1001#", lPeer.ReadFrame());
                 lProtocol.DisConnect();
             }
@@ -49,7 +44,7 @@ namespace MSIClientLib.Tests
                 BlockingCollection<string> lQueue = Collect(lProtocol);
                 Assert.True(lProtocol.Connect());
                 lPeer.Accept();
-                byte[] lBytes = Frame("CALLIN", "中文").FrameToBytes();
+                byte[] lBytes = Peer.Frame("CALLIN", "中文").FrameToBytes();
                 lPeer.Write(lBytes[..10]); // ends inside the two bytes of "文"
                 Thread.Sleep(200);
                 lPeer.Write(lBytes[10..]);
@@ -94,7 +89,7 @@ namespace MSIClientLib.Tests
                 Assert.NotNull(Peer.Take(lErrors).Reason);
 
                 lProtocol.DisConnect();
-                Assert.Throws<ProtocalException>(delegate () { lProtocol.SendFrame(Frame("LOGIN", "1001")); });
+                Assert.Throws<ProtocalException>(delegate () { lProtocol.SendFrame(Peer.Frame("LOGIN", "1001")); });
             }
         }
     }

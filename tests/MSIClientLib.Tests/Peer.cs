@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -38,7 +39,7 @@ namespace MSIClientLib.Tests
         /// </summary>
         public string ReadFrame()
         {
-            var lBytes = new System.Collections.Generic.List<byte>();
+            List<byte> lBytes = new List<byte>();
             int lByte;
             do
             {
@@ -56,7 +57,12 @@ namespace MSIClientLib.Tests
 
         public void Write(string pstrCode, string pstrBody)
         {
-            Write(new MSIFrame(new MSIFrame.MSIFrameHead(pstrCode), new MSIFrame.MSIFrameBody(pstrBody), new MSIFrame.MSIFrameTail()).FrameToBytes());
+            Write(Frame(pstrCode, pstrBody).FrameToBytes());
+        }
+
+        public static MSIFrame Frame(string pstrCode, string pstrBody)
+        {
+            return new MSIFrame(new MSIFrame.MSIFrameHead(pstrCode), new MSIFrame.MSIFrameBody(pstrBody), new MSIFrame.MSIFrameTail());
         }
 
         public void CloseClient()
