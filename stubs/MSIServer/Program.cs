@@ -1,7 +1,8 @@
 // A plain stand-in for the call-centre server, which drives the phone switch and can't be had
-// here. It listens on 127.0.0.1 at the port given, answers seat and listener frames from what it
-// is sent (frames as in the README), and prints every frame it receives and sends. A line
-// "MSIUser CODE body" on standard input is sent to that seat as "CODE body#".
+// here. It listens on 127.0.0.1 at the port given, reads frames with MSIFrame through the
+// framework stand-in's Session, answers seat and listener frames from what it is sent (frames as
+// in the README), and prints every frame it receives and sends. A line "MSIUser CODE body" on
+// standard input is sent to that seat as "CODE body#".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +10,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using MSIClientLib;
-using NetFrameWork;
+using NormalFrameWork.Net;
 using NormalFrameWork.Print;
 
 class ConsolePrint : IPrint
@@ -74,18 +75,14 @@ static class Program
     static void Serve(NetworkStream pStream)
     {
         byte[] lRead = new byte[4096];
-        List<byte> lPending = new List<byte>();
+        Session lSession = new Session();
+        lSession.DelegatePraseToFrame += new MSIFrame().PraseToFrame;
         int lCount;
         try
         {
             while ((lCount = pStream.Read(lRead, 0, lRead.Length)) > 0)
             {
-                lPending.AddRange(new ArraySegment<byte>(lRead, 0, lCount));
-                Frame[] lFrames;
-                int lUsed;
-                new MSIFrame().PraseToFrame(lPending.ToArray(), lPending.Count, 0, out lFrames, out lUsed);
-                lPending.RemoveRange(0, lUsed);
-                foreach (MSIFrame lFrame in lFrames)
+                foreach (MSIFrame lFrame in lSession.Receive(lRead, lCount))
                 {
                     lFrame.Print(s_Received);
                     try
