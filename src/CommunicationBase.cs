@@ -22,8 +22,8 @@ namespace MSIClientLib
         }
 
         /// <summary>
-        /// A failed connect is disconnected, so that what MSIProtocol.Connect attached is not
-        /// attached twice by the next try.
+        /// A failed connect is disconnected, so that the receive handler that Communication.Connect
+        /// attached is dropped before the next try attaches it again.
         /// </summary>
         public virtual bool Connect()
         {

@@ -18,9 +18,11 @@ namespace MSIClientLib
         //方法
         public void InvokeMSIProtocolReceiveEventHandler(object sender, MSIProtocolReceiveEventArgs e)
         {           
-            if (MSIProtocolReceive != null)
+            // A local copy: DisConnect may clear the event on another thread.
+            MSIProtocolReceiveEventHandler lHandler = MSIProtocolReceive;
+            if (lHandler != null)
             {
-                MSIProtocolReceive(sender, e);
+                lHandler(sender, e);
             }
         }
 
@@ -34,12 +36,13 @@ namespace MSIClientLib
             {
                 MSIFrame lReport = new MSIFrame();
                
-                // Each call adds another handler; connecting twice without disconnecting delivers
-                // every message twice.
+                // The handler and the parser of an earlier Connect are replaced, not added to, so
+                // each message is parsed and delivered once.
+                base.ProtocolReceived -= new ProtocolReceivedEventHandler(MSIProtocol_ProtocolReceived);
                 base.ProtocolReceived += new ProtocolReceivedEventHandler(MSIProtocol_ProtocolReceived); 
                 // A fresh MSIFrame only serves as the parser; the frames it makes carry the real
                 // data.
-                Session.DelegatePraseToFrame += lReport.PraseToFrame;
+                Session.DelegatePraseToFrame = lReport.PraseToFrame;
                 bool lbool = base.Connect(); 
                 return lbool;
             }

@@ -103,8 +103,8 @@ namespace NormalFrameWork.Net
         }
 
         /// <summary>
-        /// Closes the link and drops what Connect attached: the ProtocolReceived handlers and the
-        /// parser.
+        /// Closes the link and starts a new Session, with no parser and no bytes left from this
+        /// link.
         /// </summary>
         public virtual void DisConnect()
         {
@@ -115,7 +115,6 @@ namespace NormalFrameWork.Net
             {
                 lClient.Close();
             }
-            ProtocolReceived = null;
             m_Session = new Session();
         }
 
