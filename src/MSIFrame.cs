@@ -39,13 +39,12 @@ namespace MSIClientLib
             public byte[] HeadToBytes()
             {
                 Encoding lEncoding = Encoding.GetEncoding("GB2312");
-                string lStrFrameHead = m_FrameTypeCode.ToString() + " ";
+                string lStrFrameHead = m_FrameTypeCode + " ";
                 // The byte count is taken in GB2312, not from string length, because a Chinese
                 // character is two bytes.
                 Int32 lintHeadCount = lEncoding.GetByteCount(lStrFrameHead);
                 byte[] lbytes = new byte[lintHeadCount];
-                string lStrTemp = lStrFrameHead;
-                lEncoding.GetBytes(lStrTemp, 0, lStrTemp.Length, lbytes, 0);
+                lEncoding.GetBytes(lStrFrameHead, 0, lStrFrameHead.Length, lbytes, 0);
 
                 return lbytes;
             }
