@@ -170,14 +170,14 @@ namespace MSIClientLib
             Encoding lEncoding = Encoding.GetEncoding("GB2312");            
             // Decoding happens before the zero-length check; a zero-length decode yields an empty
             // string and returns false below.
-            string lstrCor = lEncoding.GetString(Buffer, pStart, pLength);
+            string lstrData = lEncoding.GetString(Buffer, pStart, pLength);
         
             if (pLength == 0)
             { return false; }
 
              // Split gives one more piece than there are '#' marks; the last piece is an
              // unterminated partial frame or empty, so it is not turned into a frame.
-             string[] lStrArrayFrame = lstrCor.Split("#".ToCharArray());
+             string[] lStrArrayFrame = lstrData.Split(MSIFrameConst.strMSIFrameTail.ToCharArray());
             
          
             // With "A 1#B 2#C", three pieces give two frames and "C" is left unconsumed.
@@ -186,8 +186,8 @@ namespace MSIClientLib
             {
                
                 // Restoring the '#' makes the IndexOf test below always succeed.
-                lStrArrayFrame[i] = lStrArrayFrame[i] + "#";
-                if (lStrArrayFrame[i].IndexOf("#") == -1)
+                lStrArrayFrame[i] = lStrArrayFrame[i] + MSIFrameConst.strMSIFrameTail;
+                if (lStrArrayFrame[i].IndexOf(MSIFrameConst.strMSIFrameTail) == -1)
                 {
                     return false;
                 }
