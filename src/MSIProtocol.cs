@@ -34,7 +34,7 @@ namespace MSIClientLib
         {                        
             try
             {
-                MSIFrame lReport = new MSIFrame();
+                MSIFrame lParser = new MSIFrame();
                
                 // The handler and the parser of an earlier Connect are replaced, not added to, so
                 // each message is parsed and delivered once.
@@ -42,9 +42,8 @@ namespace MSIClientLib
                 base.ProtocolReceived += new ProtocolReceivedEventHandler(MSIProtocol_ProtocolReceived); 
                 // A fresh MSIFrame only serves as the parser; the frames it makes carry the real
                 // data.
-                Session.DelegatePraseToFrame = lReport.PraseToFrame;
-                bool lbool = base.Connect(); 
-                return lbool;
+                Session.DelegatePraseToFrame = lParser.PraseToFrame;
+                return base.Connect();
             }
             catch (Exception ee)
             {
