@@ -110,55 +110,55 @@ static class Program
     static void Handle(MSIFrame pFrame, NetworkStream pStream)
     {
         string lBody = pFrame.QMFrameBody.strFrameBody;
-        string[] a = lBody.Split(' ');
+        string[] lFields = lBody.Split(' ');
         Seat lSeat;
         switch (pFrame.QMFrameHead.FrameTypeCode)
         {
             case "LOGIN":
-                a = lBody.Split(new char[] { ' ' }, 6);
-                if (a[2] != "") s_Seats[a[0]] = new Seat { WorkNo = a[1], Stream = pStream };
-                Send(pStream, "LOGIN", a[0], a[2] == "" ? 0 : 1);
+                lFields = lBody.Split(new char[] { ' ' }, 6);
+                if (lFields[2] != "") s_Seats[lFields[0]] = new Seat { WorkNo = lFields[1], Stream = pStream };
+                Send(pStream, "LOGIN", lFields[0], lFields[2] == "" ? 0 : 1);
                 break;
             case "SETSTATE":
-                s_Seats[a[0]].State = a[1];
+                s_Seats[lFields[0]].State = lFields[1];
                 break;
             case "SETIDLE":
-                s_Seats[a[0]].State = "0";
+                s_Seats[lFields[0]].State = "0";
                 break;
             case "GETSEATSTATE":
-                List<string> lItems = new List<string> { a[0], s_Seats.Count.ToString() };
+                List<string> lItems = new List<string> { lFields[0], s_Seats.Count.ToString() };
                 foreach (KeyValuePair<string, Seat> lEach in s_Seats) lItems.Add(lEach.Key + ":" + lEach.Value.State);
                 Send(pStream, "GETSEATSTATE", lItems.ToArray());
                 break;
             case "SETOUTCALL":
-                s_Seats[a[0]].State = a[1];
-                Send(pStream, "SETOUTCALL", a[0], a[1]);
+                s_Seats[lFields[0]].State = lFields[1];
+                Send(pStream, "SETOUTCALL", lFields[0], lFields[1]);
                 break;
             case "CALLOUT":
-                Send(pStream, "CALLOUT", a[0], ++s_NextCallId, 1, "dialing", a[1]);
+                Send(pStream, "CALLOUT", lFields[0], ++s_NextCallId, 1, "dialing", lFields[1]);
                 break;
             case "CALLKEEP":
-                Send(pStream, "CALLKEEP", a[0], a[1], a[2], 1);
+                Send(pStream, "CALLKEEP", lFields[0], lFields[1], lFields[2], 1);
                 break;
             case "TURNMSI":
-                bool lbOther = s_Seats.TryGetValue(a[2], out lSeat);
-                Send(pStream, "TURNMSI", a[0], a[1], lbOther ? 1 : 0);
+                bool lbOther = s_Seats.TryGetValue(lFields[2], out lSeat);
+                Send(pStream, "TURNMSI", lFields[0], lFields[1], lbOther ? 1 : 0);
                 string lNumbers;
-                if (lbOther) CallIn(a[2], a[1], a[0], 1, s_Calls.TryGetValue(a[1], out lNumbers) ? lNumbers : "   ");
+                if (lbOther) CallIn(lFields[2], lFields[1], lFields[0], 1, s_Calls.TryGetValue(lFields[1], out lNumbers) ? lNumbers : "   ");
                 break;
             case "CALLINRESP":
-                if (a[2] == "1") Send(pStream, "CALLESTABLISH", a[0], a[1], 1);
+                if (lFields[2] == "1") Send(pStream, "CALLESTABLISH", lFields[0], lFields[1], 1);
                 break;
             case "CALLEND":
-                Send(pStream, "CALLEND", a[0], a[1], 0);
+                Send(pStream, "CALLEND", lFields[0], lFields[1], 0);
                 break;
             case "REPORTCALLIN":
-                string lSeatId = SeatOf(a[0]);
-                if (lSeatId != null) CallIn(lSeatId, (++s_NextCallId).ToString(), "0", 0, String.Join(" ", a[2], a[1], a[2], ""));
+                string lSeatId = SeatOf(lFields[0]);
+                if (lSeatId != null) CallIn(lSeatId, (++s_NextCallId).ToString(), "0", 0, String.Join(" ", lFields[2], lFields[1], lFields[2], ""));
                 break;
             case "REPORTCONNECTED":
             case "REPORTCALLEND":
-                lSeatId = SeatOf(a[0]);
+                lSeatId = SeatOf(lFields[0]);
                 if (lSeatId != null)
                     Send(s_Seats[lSeatId].Stream, pFrame.QMFrameHead.FrameTypeCode == "REPORTCONNECTED" ? "CALLESTABLISH" : "CALLEND", lSeatId, s_Seats[lSeatId].LastCallId, 1);
                 break;
